@@ -13,17 +13,19 @@ public static class Program
     public static void Main()
     {
         Scene.Load();
+        var keyNames = Enum.GetNames<KeyCode>();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
             var frames = 1;
-            if (words.Count > 0 && int.TryParse(words[^1], out frames))
+            if (words.Count > 0 && int.TryParse(words[^1], out var count))
+            {
+                frames = count;
                 words.RemoveAt(words.Count - 1);
-            else
-                frames = 1;
+            }
 
-            var unknown = words.FirstOrDefault(word => !Enum.GetNames<KeyCode>().Contains(word));
+            var unknown = words.FirstOrDefault(word => !keyNames.Contains(word));
             if (unknown != null)
             {
                 Console.Error.WriteLine($"unknown key: {unknown}");

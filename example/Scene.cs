@@ -28,6 +28,10 @@ public static class Scene
         controller.tutorialText = new GameObject("Tutorial").AddComponent<Text>();
         var templates = new Func<GameObject>[] { Bird, Golf, Crab };
         controller.miniGames = games.Select(game => templates[game]()).ToArray();
+
+        // Templates are kept inactive so that the loop leaves them alone.
+        foreach (var template in controller.miniGames)
+            template.SetActive(false);
     }
 
     private static GameObject Bird()
@@ -95,14 +99,12 @@ public static class Scene
     /// <summary>
     /// The home is the template's last child: a full-height strip near the left edge, which a
     /// player coming in from the left meets at once and one from the right on its way across.
-    /// The template is kept inactive so that the loop leaves it alone.
     /// </summary>
     private static GameObject Home<T>(GameObject root) where T : Collider2D, new()
     {
         var home = Child(root, "Home", -7, 0);
         Collider<T>(home, 1, 10);
         home.AddComponent<HomeObject>();
-        root.SetActive(false);
         return root;
     }
 

@@ -73,15 +73,11 @@ namespace UnityEngine.PlayerLoop
                 found.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            Resume(owner, routine);
-        }
-
         /// <summary>
-        /// Runs to the next yield; null waits one frame, a WaitForSeconds its time in frames.
+        /// Runs to the next yield, at a start or a resume; null waits one frame, a WaitForSeconds
+        /// its time in frames.
         /// </summary>
-        private static void Resume(MonoBehaviour owner, IEnumerator routine)
+        internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
             if (!routine.MoveNext())
                 return;

@@ -157,7 +157,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.StartCoroutine(this, routine);
+            Engine.Resume(this, routine);
         }
 
         public static void print(object message)
