@@ -73,7 +73,7 @@ public static class Scene
         controller.body = Child(crab, "Body", 0, 0.5f);
         controller.body.AddComponent<SpriteRenderer>();
         controller.rightClaw = Claw(crab, "RightClaw", 1, KeyCode.J, KeyCode.L, KeyCode.K);
-        controller.bodyOffset = new Vector2(0, 0.05f);
+        controller.bodyOffset = new Vector2(0, 0.5f);
 
         var tide = Child(root, "Tide", 0, 3);
         var ebbFlow = tide.AddComponent<EbbFlow>();

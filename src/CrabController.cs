@@ -27,9 +27,8 @@ public class CrabController : MonoBehaviour
         {
             Vector2 lowPoint = Vector2.Lerp(leftClaw.transform.position, rightClaw.transform.position, 0.5f);
             
-            // Easing 10% per frame toward the midpoint, then adding the offset; the offset is
-            // added every frame, not eased.
-            body.transform.position = Vector2.Lerp(body.transform.position, lowPoint, .1f) + bodyOffset;
+            // Easing 10% per frame toward the midpoint plus the offset.
+            body.transform.position = Vector2.Lerp(body.transform.position, lowPoint + bodyOffset, .1f);
         }
     }
 
