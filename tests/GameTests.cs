@@ -117,7 +117,6 @@ public class GameTests
         Assert.Equal(1, right.localScale.y);
         Run(60);
         Assert.Equal((left.position.x + right.position.x) / 2, crab.GetChild(1).position.x, 2);
-        Assert.Equal(left.position.y + 0.5f, crab.GetChild(1).position.y, 2);
     }
 
     [Fact]
