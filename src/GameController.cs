@@ -96,16 +96,16 @@ public class GameController : MonoBehaviour
         var y = position.y * CameraController.instance.height;
         var spawnPoint = new Vector3(x, y, 0);
         
-        var ndx = Instantiate(miniGames[gameToSpawn], spawnPoint, Quaternion.identity);
-        spawnedGames.Add(position, ndx);
+        var spawnedGame = Instantiate(miniGames[gameToSpawn], spawnPoint, Quaternion.identity);
+        spawnedGames.Add(position, spawnedGame);
         
         // Neighbours are sent StopGame so their players and colliders stay idle until handed off.
         if (activate)
-            ndx.BroadcastMessage("StartGame", SendMessageOptions.DontRequireReceiver);
+            spawnedGame.BroadcastMessage("StartGame", SendMessageOptions.DontRequireReceiver);
         else
-            ndx.BroadcastMessage("StopGame", SendMessageOptions.DontRequireReceiver);
+            spawnedGame.BroadcastMessage("StopGame", SendMessageOptions.DontRequireReceiver);
         
-        return ndx;
+        return spawnedGame;
     }
     
     /// <summary>
