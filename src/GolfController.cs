@@ -123,8 +123,7 @@ public class GolfController : MonoBehaviour
         var power = Mathf.Lerp(powerLow, powerHigh, arrow.localScale.y);
 
         golfBall.simulated = true;
-        var zap = aim * power;
-        golfBall.AddForce(zap);
+        golfBall.AddForce(aim * power);
     }
     
     public void StartGame()
