@@ -60,7 +60,6 @@ public class EbbFlow : MonoBehaviour
         // Compared in local space, so start and end are relative to this object's parent.
         var diff = desiredPosition - (Vector2)target.transform.localPosition;
 
-        var mag = diff.magnitude;
         var dir = diff.normalized;
 
         // Steady acceleration along the direction to the goal; distance does not scale it, so the
